@@ -76,11 +76,11 @@ namespace GALREVAN.UserMng.Roles.Apis.Tests
         public async Task Rights_AreGrantedListedAndRevoked()
         {
             await SendAsync(400, "POST", "rights", A, O);
-            Assert.Empty(await IdsAsync($"rights/{UserId}/rights"));
+            Assert.Empty(await IdsAsync($"{UserId}/rights"));
             await SendAsync(200, "POST", "rights", A, B);
-            Assert.Equal(new[] { A }, await IdsAsync($"rights/{UserId}/rights"));
+            Assert.Equal(new[] { A }, await IdsAsync($"{UserId}/rights"));
             await SendAsync(200, "DELETE", "rights", A, O);
-            Assert.Empty(await IdsAsync($"rights/{UserId}/rights"));
+            Assert.Empty(await IdsAsync($"{UserId}/rights"));
             Assert.True(await GetAsync<bool>($"{UserId}/rights/check?rightId={O}"));
         }
 

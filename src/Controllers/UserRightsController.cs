@@ -45,7 +45,7 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
 
         [Authorize]
         [HttpGet]
-        [Route("{userId}/rights")]
+        [Route("/v{api-version:apiVersion}/users/{userId}/rights")]
         [PermissionJWT(40961)]
         [ProducesResponseType(typeof(ResponseObject<List<BaseRightModel>>), 200)]
         public async Task<IActionResult> GetRightMapUserAsync(Guid userId)
