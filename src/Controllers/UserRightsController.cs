@@ -31,7 +31,7 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
         public UserRightsController(IUserRepository userRepository, IUserHandler userHandler,
             IRightMapUserHandler rightMapUserHandler
             , IUserMapRoleHandler userMapRoleHandler,
-            ILogger<UserRolesController> logger) : base(logger)
+            ILogger<UserRightsController> logger) : base(logger)
         {
             _userRepository = userRepository;
             _userHandler = userHandler;
