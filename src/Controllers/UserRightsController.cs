@@ -134,13 +134,13 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
         [ProducesResponseType(typeof(Response), 200)]
         public async Task<IActionResult> DisableRightMapUserAsync(Guid userId, Guid rightId)
         {
-            return await ExecuteFunction(async (u, appId) =>
+            return await ExecuteFunction(async (u, applicationId) =>
             {
-                var appIdValue = appId ?? u.ApplicationId;
+                var appId = applicationId ?? u.ApplicationId;
                 Guid createdByUserId = u.UserId;
 
-                var result = await _rightMapUserHandler.ToggleRightMapUserAsync(userId, rightId, appIdValue,
-                    false, appIdValue, createdByUserId);
+                var result = await _rightMapUserHandler.ToggleRightMapUserAsync(userId, rightId, appId,
+                    false, appId, createdByUserId);
                 return result;
             });
         }
