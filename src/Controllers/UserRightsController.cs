@@ -54,8 +54,7 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
             {
                 var appId = applicationId ?? u.ApplicationId;
 
-                Response result = await _rightMapUserHandler.GetRightMapUserAsync(userId, appId);
-                return result;
+                return await _rightMapUserHandler.GetRightMapUserAsync(userId, appId);
             });
         }
 
@@ -74,9 +73,8 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
             {
                 var appId = applicationId ?? u.ApplicationId;
 
-                Response result = await _rightMapUserHandler.AddRightMapUserAsync(userId, listRightId, appId, appId,
+                return await _rightMapUserHandler.AddRightMapUserAsync(userId, listRightId, appId, appId,
                     u.UserId);
-                return result;
             });
         }
 
@@ -95,8 +93,7 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
             {
                 var appId = applicationId ?? u.ApplicationId;
 
-                Response result = await _rightMapUserHandler.DeleteRightMapUserAsync(userId, listRightId, appId);
-                return result;
+                return await _rightMapUserHandler.DeleteRightMapUserAsync(userId, listRightId, appId);
             });
         }
 
@@ -117,9 +114,8 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
 
                 var appId = applicationId ?? u.ApplicationId;
 
-                var result = await _rightMapUserHandler.ToggleRightMapUserAsync(userId, rightId, appId,
+                return await _rightMapUserHandler.ToggleRightMapUserAsync(userId, rightId, appId,
                     true, appId, createdByUserId);
-                return result;
             });
         }
 
@@ -139,9 +135,8 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
                 var appId = applicationId ?? u.ApplicationId;
                 Guid createdByUserId = u.UserId;
 
-                var result = await _rightMapUserHandler.ToggleRightMapUserAsync(userId, rightId, appId,
+                return await _rightMapUserHandler.ToggleRightMapUserAsync(userId, rightId, appId,
                     false, appId, createdByUserId);
-                return result;
             });
         }
 
@@ -157,8 +152,7 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
         {
             return await ExecuteFunction(async (u) =>
             {
-                Response result = await _rightMapUserHandler.CheckRightMapUserAsync(userId, rightId);
-                return result;
+                return await _rightMapUserHandler.CheckRightMapUserAsync(userId, rightId);
             });
         }
 

@@ -54,8 +54,7 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
             {
                 var appId = applicationId ?? u.ApplicationId;
 
-                Response result = await _userMapRoleHandler.GetRoleMapUserAsync(userId, appId);
-                return result;
+                return await _userMapRoleHandler.GetRoleMapUserAsync(userId, appId);
             });
         }
 
@@ -70,8 +69,7 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
             {
                 var appId = applicationId ?? u.ApplicationId;
 
-                Response result = await _userMapRoleHandler.GetRoleMapUserIncludeParentAppAsync(userId, appId);
-                return result;
+                return await _userMapRoleHandler.GetRoleMapUserIncludeParentAppAsync(userId, appId);
             });
         }
 
@@ -91,9 +89,8 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
                 Guid createdByUserId = u.UserId;
                 var appId = applicationId ?? u.ApplicationId;
 
-                var result = await _userMapRoleHandler.AddUserMapRoleAsync(listRoleId, id, appId, appId,
+                return await _userMapRoleHandler.AddUserMapRoleAsync(listRoleId, id, appId, appId,
                     createdByUserId);
-                return result;
             });
         }
 
@@ -112,8 +109,7 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
             {
                 var appId = applicationId ?? u.ApplicationId;
 
-                Response result = await _userMapRoleHandler.DeleteUserMapRoleAsync(listRoleId, id, appId);
-                return result;
+                return await _userMapRoleHandler.DeleteUserMapRoleAsync(listRoleId, id, appId);
             });
         }
 
@@ -133,9 +129,8 @@ namespace GALREVAN.UserMng.Roles.Apis.Controllers
                 Guid createdByUserId = u.UserId;
                 var appId = applicationId ?? u.ApplicationId;
 
-                var result = await _userMapRoleHandler.UpdateUserMapRoleAsync(listRoleId, id, appId, appId,
+                return await _userMapRoleHandler.UpdateUserMapRoleAsync(listRoleId, id, appId, appId,
                     createdByUserId);
-                return result;
             });
         }
 
