@@ -18,7 +18,7 @@ namespace GALREVAN.UserMng.Roles.Apis.Tests
     public class UserApiTests
     {
         private static readonly Guid AppId = Guid.NewGuid(), ParentAppId = Guid.NewGuid(), UserId = Guid.NewGuid(),
-            A = Guid.NewGuid(), B = Guid.NewGuid(), P = Guid.NewGuid(), O = Guid.NewGuid();
+            First = Guid.NewGuid(), Second = Guid.NewGuid(), InParent = Guid.NewGuid(), InOther = Guid.NewGuid();
 
         private readonly WebApplicationFactory<Program> _factory = new WebApplicationFactory<Program>()
             .WithWebHostBuilder(b => b.UseSetting("ConnectionStrings:Identity", $"Data Source={Guid.NewGuid()}.db"));
@@ -36,15 +36,16 @@ namespace GALREVAN.UserMng.Roles.Apis.Tests
             using var scope = _factory.Services.CreateScope();
             var db = scope.ServiceProvider.GetRequiredService<IdentityDbContext>();
             db.Add(new Application { Id = AppId, ParentId = ParentAppId });
-            foreach (var (id, applicationId) in new[] { (A, AppId), (B, AppId), (P, ParentAppId), (O, Guid.Empty) })
+            foreach (var (id, applicationId) in new[]
+                         { (First, AppId), (Second, AppId), (InParent, ParentAppId), (InOther, Guid.Empty) })
             {
                 db.AddRange(new RoleModel { Id = id, ApplicationId = applicationId },
                     new Right { Id = id, ApplicationId = applicationId });
             }
 
-            db.AddRange(new[] { A, P }.Select(x => new UserMapRole { UserId = UserId, RoleId = x }));
-            db.AddRange(new RightMapUser { UserId = UserId, RightId = B },
-                new RightMapUser { UserId = UserId, RightId = O, IsEnable = true });
+            db.AddRange(new[] { First, InParent }.Select(x => new UserMapRole { UserId = UserId, RoleId = x }));
+            db.AddRange(new RightMapUser { UserId = UserId, RightId = Second },
+                new RightMapUser { UserId = UserId, RightId = InOther, IsEnable = true });
             db.SaveChanges();
         }
 
@@ -75,45 +76,46 @@ namespace GALREVAN.UserMng.Roles.Apis.Tests
         [Fact]
         public async Task Rights_AreGrantedListedAndRevoked()
         {
-            await SendAsync(400, "POST", "rights", A, O);
+            await SendAsync(400, "POST", "rights", First, InOther);
             Assert.Empty(await IdsAsync($"{UserId}/rights"));
-            await SendAsync(200, "POST", "rights", A, B);
-            Assert.Equal(new[] { A }, await IdsAsync($"{UserId}/rights"));
-            await SendAsync(200, "DELETE", "rights", A, O);
+            await SendAsync(200, "POST", "rights", First, Second);
+            Assert.Equal(new[] { First }, await IdsAsync($"{UserId}/rights"));
+            await SendAsync(200, "DELETE", "rights", First, InOther);
             Assert.Empty(await IdsAsync($"{UserId}/rights"));
-            Assert.True(await GetAsync<bool>($"{UserId}/rights/check?rightId={O}"));
+            Assert.True(await GetAsync<bool>($"{UserId}/rights/check?rightId={InOther}"));
         }
 
         [Fact]
         public async Task Rights_AreEnabledDisabledAndChecked()
         {
-            await SendAsync(404, "DELETE", $"rights/enable/{O}");
-            await SendAsync(200, "DELETE", $"rights/enable/{A}");
-            Assert.True(await GetAsync<bool>($"{UserId}/rights/check?rightId={A}"));
-            await SendAsync(200, "DELETE", $"rights/disable/{A}");
-            Assert.False(await GetAsync<bool>($"{UserId}/rights/check?rightId={A}"));
+            await SendAsync(404, "DELETE", $"rights/enable/{InOther}");
+            await SendAsync(200, "DELETE", $"rights/enable/{First}");
+            Assert.True(await GetAsync<bool>($"{UserId}/rights/check?rightId={First}"));
+            await SendAsync(200, "DELETE", $"rights/disable/{First}");
+            Assert.False(await GetAsync<bool>($"{UserId}/rights/check?rightId={First}"));
         }
 
         [Fact]
         public async Task Roles_AreRemovedAssignedAndListed()
         {
-            await SendAsync(200, "DELETE", "roles", A, P);
-            await SendAsync(400, "POST", "roles", A, O);
-            Assert.Equal(new[] { P }, await IdsAsync($"{UserId}/roles/include-by-parent-app"));
-            await SendAsync(200, "POST", "roles", A);
+            await SendAsync(200, "DELETE", "roles", First, InParent);
+            await SendAsync(400, "POST", "roles", First, InOther);
+            Assert.Equal(new[] { InParent }, await IdsAsync($"{UserId}/roles/include-by-parent-app"));
+            await SendAsync(200, "POST", "roles", First);
             var roles = await GetAsync<RoleModel[]>($"{UserId}/roles");
-            Assert.Equal(new[] { (A, AppId) }, roles.Select(x => (x.Id, x.ApplicationId)));
+            Assert.Equal(new[] { (First, AppId) }, roles.Select(x => (x.Id, x.ApplicationId)));
         }
 
         [Fact]
         public async Task Roles_AreReplaced()
         {
-            await SendAsync(400, "PUT", "roles", B, O);
-            Assert.Equal(new[] { A }, await IdsAsync($"{UserId}/roles"));
-            await SendAsync(200, "PUT", "roles", B);
-            Assert.Equivalent(new[] { B, P }, await IdsAsync($"{UserId}/roles/include-by-parent-app"), true);
+            await SendAsync(400, "PUT", "roles", Second, InOther);
+            Assert.Equal(new[] { First }, await IdsAsync($"{UserId}/roles"));
+            await SendAsync(200, "PUT", "roles", Second);
+            Assert.Equivalent(new[] { Second, InParent },
+                await IdsAsync($"{UserId}/roles/include-by-parent-app"), true);
             await SendAsync(200, "PUT", "roles");
-            Assert.Equal(new[] { P }, await IdsAsync($"{UserId}/roles/include-by-parent-app"));
+            Assert.Equal(new[] { InParent }, await IdsAsync($"{UserId}/roles/include-by-parent-app"));
         }
     }
 }
